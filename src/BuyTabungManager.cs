@@ -72,6 +72,7 @@ public class BuyTabungManager : MonoBehaviour {
 		// count equals iAmountRandomReward.
 		iAmountReward++;
 		PlayerPrefs.SetInt("iAmountReward",iAmountReward);		
+		iAmountRandomReward	=   PlayerPrefs.GetInt("iAmountRandomReward");
 		if(iAmountRandomReward == 0){
 			// The int overload of Random.Range excludes the upper bound, so the target is 5 to 9
 			// loads.
