@@ -89,7 +89,7 @@ public static class Scenes
                 tk2dDesign.color = new Color(0.3f, 0.3f, 0.3f, 1);
             scShop.goTabungDesign[i] = tk2dDesign.gameObject;
             scShop.cTabungDesign[i] = Box(tk2dDesign.gameObject, new Vector3(2, 2, 0.2f), "Untagged", false);
-            scShop.iTabungPricePay[i] = 100 + 50 * i;
+            scShop.iTabungPricePay[i] = 20 * i;
 
             GameObject goImage = Sprite("TabungImageInfo" + i, new Vector3(0, 2, -3), goInfo.transform).gameObject;
             goImage.GetComponent<tk2dSprite>().SetSprite("Tabung" + i);

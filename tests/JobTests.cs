@@ -37,20 +37,20 @@ public class JobTests : Play
     [Fact]
     public void ShopBuysADesignThatTheGameThenDrawsFrom()
     {
-        PlayerPrefs.SetInt("iCoinAmount", 120);
-        PlayerPrefs.SetInt("iCurrentCoin", 80);
+        PlayerPrefs.SetInt("iCoinAmount", 12);
+        PlayerPrefs.SetInt("iCurrentCoin", 18);
         Load(1);
         Run("click ButtonShop", "click Tabung1");
-        Assert.Contains("text CoinAmount: 200", Run("show"));
-        Assert.Contains("text TextPrice: 150", Run("show"));
+        Assert.Contains("text CoinAmount: 30", Run("show"));
+        Assert.Contains("text TextPrice: 20", Run("show"));
         Run("click ButtonPrice");
-        Assert.Contains("text CoinAmount: 50", Run("show"));
+        Assert.Contains("text CoinAmount: 10", Run("show"));
         Assert.Equal(Color.white, Get<tk2dSprite>("Tabung1").color);
         Assert.False(Active("TabungInfo"));
         Run("click ButtonBack", "click ButtonPlay");
         Wait(0.6f);
         Assert.Equal(1, PlayerPrefs.GetInt("iTabung1"));
-        Assert.Equal(50, PlayerPrefs.GetInt("iCurrentCoin"));
+        Assert.Equal(10, PlayerPrefs.GetInt("iCurrentCoin"));
         Frame();
         Assert.Equal(new[] { "Tabung0", "Tabung1" }, Manager<AddCoinList>().goTypeCoinBox.Select(go => go.name));
     }
