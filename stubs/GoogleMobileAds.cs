@@ -49,7 +49,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
@@ -58,8 +57,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) { OnAdLoaded?.Invoke(this, EventArgs.Empty); }
 
         public void Show() { AdScreen.Put(this, "banner " + adUnitId); }
-
-        public void Hide() { AdScreen.Take(this); }
 
         public void Destroy() { AdScreen.Take(this); }
     }
@@ -109,7 +106,6 @@ namespace GoogleMobileAds.Api
     public interface IInAppPurchaseResult
     {
         void FinishPurchase();
-        string ProductId { get; }
     }
 
     // Host-facing: the ads on screen, in the order they were shown.

@@ -82,7 +82,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public bool isStatic { get; set; }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
         {
@@ -244,20 +243,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
-        public Transform Find(string childName)
-        {
-            Transform t = this;
-            foreach (string part in childName.Split('/'))
-            {
-                t = t.children.FirstOrDefault(ch => ch.gameObject.name == part && !ch.IsDestroyed);
-                if (t is null) return null;
-            }
-            return t;
-        }
 
         // World-space translation.
         public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
@@ -453,8 +438,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteAll() { Prefs.Clear(); }
         public static void Save() { Write(); }
 
         internal static void Write()

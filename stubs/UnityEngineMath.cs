@@ -60,7 +60,6 @@ namespace UnityEngine
             return current + d / dist * maxDistanceDelta;
         }
 
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -75,7 +74,6 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles { get; set; }
 
-        public static Quaternion identity { get { return new Quaternion(); } }
 
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
     }
@@ -135,10 +133,6 @@ namespace UnityEngine
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
-        public static float Min(float a, float b) { return a < b ? a : b; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
     }
 
     public static class Random
@@ -149,6 +143,5 @@ namespace UnityEngine
 
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
     }
 }

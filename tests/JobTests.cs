@@ -326,7 +326,6 @@ public class JobTests : Play
     class Purchase : IInAppPurchaseResult
     {
         public bool isFinished;
-        public string ProductId { get { return "android.test.purchased"; } }
         public void FinishPurchase() { isFinished = true; }
     }
 
