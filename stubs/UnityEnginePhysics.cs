@@ -137,22 +137,8 @@ namespace UnityEngine
         }
     }
 
-    // Stand-in shape: a box like BoxCollider.
-    public class MeshCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-
-        internal override Vector3 BoxCenter { get { return center; } }
-        internal override Vector3 BoxSize { get { return size; } }
-
-        internal override void CopyStubState(Component src, Func<object, object> remap)
-        {
-            base.CopyStubState(src, remap);
-            center = ((MeshCollider)src).center;
-            size = ((MeshCollider)src).size;
-        }
-    }
+    // Stand-in shape: a box, as BoxCollider.
+    public class MeshCollider : BoxCollider { }
 
     public class Rigidbody : Component
     {
