@@ -200,10 +200,14 @@ public class JobTests : Play
     {
         StartRound();
         Score scScore = Manager<Score>();
-        scScore.iAmountToChange = 2;
+        scScore.iAmountToChange = 1;
         Drop();
-        Run("click TouchInput");
-        Wait(2);
+        Wait(1.2f);
+        Assert.True(Active("TabungSfxMasuk(Clone)"));
+        Wait(1);
+        Assert.False(Active("TabungSfxMasuk(Clone)"));
+        Assert.True(Active("TabungHolder1/TabungGlow"));
+        Assert.Equal(105, ((Color32)Get<tk2dSprite>("TabungHolder1/TabungSprite").color).a);
         GameObject goFull = GameObject.Find("TabungHolder1");
         Assert.True(Active("ButtonSwap"));
         Run("click ButtonSwap");
@@ -232,16 +236,21 @@ public class JobTests : Play
         Assert.Equal(900, scScore.iSen);
         Assert.Equal(110, scPower.iPriceTime);
 
-        Run("click ButtonStopTimer", "click ButtonDouble", "click ButtonCoin");
-        Assert.Equal(600, scScore.iSen);
-        Assert.True(scTimer.isPowerTimerStop);
-        Assert.True(PowerPurchase.isPriceMagnet);
+        Run("click ButtonCoin");
         Assert.True(Active("TabungHolder1/Magnet"));
+        Drop(false);
+        Wait(1.5f);
+        Assert.Equal(805, scScore.iSen);
+        Wait(5);
+        Assert.False(PowerPurchase.isPriceMagnet);
+        Assert.Equal(300, scPower.iPriceMagnet);
+
+        Run("click ButtonStopTimer", "click ButtonDouble");
+        Assert.Equal(605, scScore.iSen);
+        Assert.True(scTimer.isPowerTimerStop);
         Wait(5.2f);
         Assert.False(scTimer.isPowerTimerStop);
-        Assert.False(PowerPurchase.isPriceMagnet);
         Assert.Equal(150, scPower.iPriceStop);
-        Assert.Equal(300, scPower.iPriceMagnet);
         Assert.True(scPower.isPriceDouble);
         Wait(5);
         Assert.False(scPower.isPriceDouble);
