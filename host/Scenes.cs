@@ -39,8 +39,7 @@ public static class Scenes
         Sound();
         Add<EventSystem>(Obj("EventSystem", Vector3.zero));
 
-        GameObject goGameManager = Obj("GameManager", Vector3.zero);
-        goGameManager.tag = "GameManager";
+        GameObject goGameManager = Tagged("GameManager", "GameManager");
         Add<GameManager>(goGameManager);
         Add<AdMobs>(goGameManager);
 
@@ -54,8 +53,7 @@ public static class Scenes
 
         // Shop
         GameObject goShop = Obj("ShopMenu", Vector3.zero);
-        BuyTabungManager scShop = Add<BuyTabungManager>(Obj("TabungManager", Vector3.zero));
-        scShop.gameObject.tag = "TabungManager";
+        BuyTabungManager scShop = Add<BuyTabungManager>(Tagged("TabungManager", "TabungManager"));
         scShop.cMainCamera = cCamera;
         scShop.iTabung = new int[16];
         scShop.goTabungDesign = new GameObject[16];
@@ -120,9 +118,7 @@ public static class Scenes
         scMenu.goBoxName.SetActive(false);
         goScore.SetActive(false);
 
-        GameObject goMenuManager = Obj("MainMenuManager", Vector3.zero);
-        goMenuManager.tag = "MainMenuManager";
-        MainMenuManager scMainMenu = Add<MainMenuManager>(goMenuManager);
+        MainMenuManager scMainMenu = Add<MainMenuManager>(Tagged("MainMenuManager", "MainMenuManager"));
         scMainMenu.cMainCamera = cCamera;
         scMainMenu.goMainMenu = goMain;
         scMainMenu.goShopMenu = goShop;
@@ -137,8 +133,7 @@ public static class Scenes
         Camera cCamera = Camera();
         Sound();
 
-        GameObject goGameManager = Obj("GameManager", Vector3.zero);
-        goGameManager.tag = "GameManager";
+        GameObject goGameManager = Tagged("GameManager", "GameManager");
         Add<GameManager>(goGameManager);
         Add<AdMobs>(goGameManager);
         Tutorial scTutorial = Add<Tutorial>(goGameManager);
@@ -195,8 +190,7 @@ public static class Scenes
         scHand.aSFXCoinDrop = Clip("CoinDrop");
 
         // Jars: the swap holder slides the full jar out and the next one in
-        GameObject goSwapHolder = Obj("BoxSwapHolder", Vector3.zero);
-        goSwapHolder.tag = "BoxSwapHolder";
+        Tagged("BoxSwapHolder", "BoxSwapHolder");
         scCoinList.cMainCamera = cCamera;
         scCoinList.tPosCenter = Obj("PosCenter", Vector3.zero).transform;
         scCoinList.tPosOut = Obj("PosOut", new Vector3(-12, 0, 0)).transform;
@@ -346,9 +340,7 @@ public static class Scenes
         Button("ButtonResume", "ButtonResume", new Vector3(0, 1, -6), goPauseMenu.transform);
         Button("ButtonHome", "ButtonHome", new Vector3(0, -2, -6), goPauseMenu.transform);
         goPauseMenu.SetActive(false);
-        GameObject goPauseManager = Obj("MainMenuManager", Vector3.zero);
-        goPauseManager.tag = "MainMenuManager";
-        PauseMenuManager scPause = Add<PauseMenuManager>(goPauseManager);
+        PauseMenuManager scPause = Add<PauseMenuManager>(Tagged("MainMenuManager", "MainMenuManager"));
         scPause.cMainCamera = cCamera;
         scPause.goPauseMenu = goPauseMenu;
     }
@@ -454,6 +446,13 @@ public static class Scenes
         go.transform.position = vPos;
         if (tParent != null)
             go.transform.parent = tParent;
+        return go;
+    }
+
+    static GameObject Tagged(string sName, string sTag)
+    {
+        GameObject go = Obj(sName, Vector3.zero);
+        go.tag = sTag;
         return go;
     }
 

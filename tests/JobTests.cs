@@ -75,11 +75,7 @@ public class JobTests : Play
     [Fact]
     public void HighScoresSaveTheRoundsScoreUnderTheTypedNameAndOutliveTheProgram()
     {
-        PlayerPrefs.SetInt("iFinalScore", 340);
-        Timer.isFromScene = true;
-        MainMenuManager.changeMenu = "ScoreMenu";
-        Load(1);
-        Run("frames 2");
+        ArriveFromAGame(340);
         Assert.True(Active("NameEntry"));
         Run("type NameText Ana", "click ButtonSave");
         Assert.Equal("Ana\n\n", Get<tk2dTextMesh>("Names").text);

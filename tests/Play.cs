@@ -76,6 +76,16 @@ public abstract class Play : IDisposable
         return GameObject.Find(sName) != null;
     }
 
+    /// <summary>Opens the menu as the end-of-game ad leaves it, after a round that scored iFinalScore.</summary>
+    protected static void ArriveFromAGame(int iFinalScore)
+    {
+        PlayerPrefs.SetInt("iFinalScore", iFinalScore);
+        Timer.isFromScene = true;
+        MainMenuManager.changeMenu = "ScoreMenu";
+        Load(1);
+        Run("frames 2");
+    }
+
     // ---- the game scene ----
 
     /// <summary>Loads the game, pages through the tutorial, starts and plays the countdown.</summary>

@@ -72,11 +72,7 @@ public class RuleTests : Play
     [Fact]
     public void AnEmptyNameIsSavedWithTheScore()
     {
-        PlayerPrefs.SetInt("iFinalScore", 75);
-        Timer.isFromScene = true;
-        MainMenuManager.changeMenu = "ScoreMenu";
-        Load(1);
-        Run("frames 2");
+        ArriveFromAGame(75);
         GameObject goBox = GameObject.Find("NameBox");
         Run("click ButtonSave");
         Assert.Same(goBox, EventSystem().currentSelectedGameObject);
