@@ -78,7 +78,7 @@ public static class Program
 
     static GameObject Named(string sName, TextWriter twOut)
     {
-        GameObject go = Engine.SceneObjects.FirstOrDefault(g => g.name == sName && g.activeInHierarchy);
+        GameObject go = GameObject.Find(sName);
         if (go == null)
             twOut.WriteLine("no active object named " + sName);
         return go;
