@@ -36,13 +36,24 @@ public static class Program
         string[] sWords = sLine.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (sWords.Length == 0)
             return;
+        if (sWords.Length == 1 && new[] { "frames", "wait", "click", "type" }.Contains(sWords[0]))
+        {
+            twOut.WriteLine(sWords[0] + " needs an argument");
+            return;
+        }
         switch (sWords[0])
         {
             case "frames":
-                Frames(int.Parse(sWords[1], CultureInfo.InvariantCulture));
+                if (int.TryParse(sWords[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out int iFrames))
+                    Frames(iFrames);
+                else
+                    twOut.WriteLine("not a number of frames: " + sWords[1]);
                 break;
             case "wait":
-                Frames((int)Math.Round(float.Parse(sWords[1], CultureInfo.InvariantCulture) * 60));
+                if (float.TryParse(sWords[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float fSeconds))
+                    Frames((int)Math.Round(fSeconds * 60));
+                else
+                    twOut.WriteLine("not a number of seconds: " + sWords[1]);
                 break;
             case "click":
                 GameObject goClick = Named(sLine.Trim().Substring(6).Trim(), twOut);

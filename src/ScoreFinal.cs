@@ -35,7 +35,6 @@ public class ScoreFinal : MonoBehaviour {
 	void Start () {
 		fFinalScoreTimer = 0;
 		sPowerPurchase = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<PowerPurchase>();
-		// Copied once at start; later changes in PowerPurchase are not reflected.
 		iMoneySpend = sPowerPurchase.iMoneySpend;
 		scAdMobs = GameObject.FindGameObjectWithTag ("GameManager").GetComponent<AdMobs>();
 		iRewardTime = PlayerPrefs.GetInt("iRewardTime");
@@ -72,6 +71,7 @@ public class ScoreFinal : MonoBehaviour {
 
 			iCoinAmount = sScore.iAmountCoinInBoxScore;
 			iCoinBox = sScore.iTabungMultiplier;
+			iMoneySpend = sPowerPurchase.iMoneySpend;
 
 			tk2dFinalScore.text = string.Format ("{0:00}", iFinalScore);
 			tk2dFinalScore.Commit();
@@ -79,6 +79,8 @@ public class ScoreFinal : MonoBehaviour {
 			tk2dCoins.Commit();
 			tk2dCoinBox.text = string.Format ("{0:00}", iCoinBox);
 			tk2dCoinBox.Commit();
+			tk2dMoneySpend.text = string.Format ("{0:00}", iMoneySpend);
+			tk2dMoneySpend.Commit();
 			// Written every frame while the game is ended, so the saved values follow any late
 			// changes.
 			PlayerPrefs.SetInt("iFinalScore", iFinalScore);

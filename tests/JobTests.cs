@@ -260,12 +260,15 @@ public class JobTests : Play
         StartRound();
         Drop();
         Wait(1.5f);
+        Manager<Score>().iSen += 100;
+        Run("click ButtonTimer");
         Manager<Score>().iTabungMultiplier = 2;
         Manager<Timer>().fTime = 59;
         Wait(3.5f);
         Assert.True(Active("FinalScore"));
         Assert.False(Active("ScoreHud"));
         Assert.Contains("text FinalScoreText: 205", Run("show"));
+        Assert.Contains("text FinalMoneySpend: 100", Run("show"));
         Assert.Equal(205, PlayerPrefs.GetInt("iFinalScore"));
         Assert.Equal(1, PlayerPrefs.GetInt("iCoinAmount"));
         Assert.False(Active("ButtonRewardTime"));
