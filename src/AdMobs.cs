@@ -168,8 +168,8 @@ public class AdMobs : MonoBehaviour
                             SceneManager.LoadScene(1);
                         
                     }
-                    
-                    ShowInterstitial();
+                    else
+                        ShowInterstitial();
                 }
                 else
                 {
@@ -236,7 +236,7 @@ public class AdMobs : MonoBehaviour
         // Register for ad events.
         bannerView.OnAdLoaded += HandleAdLoaded;
         bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
-        bannerView.OnAdLoaded += HandleAdOpened;
+        bannerView.OnAdOpening += HandleAdOpened;
         bannerView.OnAdClosed += HandleAdClosed;
         bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
         // Load a banner ad.

@@ -229,6 +229,7 @@ public class AddCoinList : MonoBehaviour
                 }
                 lCoin.Clear();
                 Destroy(goCoinBox[0]);
+                goCoinBox[1].name = "TabungHolder1";
                 tSwapCoinBox.position = new Vector3(0, 0, 0);
                 SwapCoinBox();
                 isSwapBox = false;

@@ -26,7 +26,7 @@ public class ButtonSwap : MonoBehaviour {
             case 0:
                 fPingPongSpeed += Time.deltaTime;
                 tButton.localScale = Vector3.Lerp(vButton1, vButton2, fPingPongSpeed * fPingPongSpeedAmount);
-                if (tButton.localScale.magnitude == vButton2.magnitude)
+                if (fPingPongSpeed * fPingPongSpeedAmount >= 1)
                 {
                     fPingPongSpeed = 0;
                     iButton += 1;
@@ -36,7 +36,7 @@ public class ButtonSwap : MonoBehaviour {
             case 1:
                 fPingPongSpeed += Time.deltaTime;
                 tButton.localScale = Vector3.Lerp(vButton2, vButton1, fPingPongSpeed * fPingPongSpeedAmount);
-                if (tButton.localScale.magnitude == vButton1.magnitude)
+                if (fPingPongSpeed * fPingPongSpeedAmount >= 1)
                 {
                     fPingPongSpeed = 0;
                     iButton -= 1;

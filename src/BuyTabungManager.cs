@@ -68,8 +68,8 @@ public class BuyTabungManager : MonoBehaviour {
 		iTabungPrice 	= 	iCoinAmount + iCurrentCoin;
 		
 		iAmountReward	=   PlayerPrefs.GetInt("iAmountReward");
-		// This counts how many times the shop has been loaded. The reward button appears when the
-		// count equals iAmountRandomReward.
+		// This counts how many times the shop has been loaded. The reward button appears once the
+		// count reaches iAmountRandomReward.
 		iAmountReward++;
 		PlayerPrefs.SetInt("iAmountReward",iAmountReward);		
 		iAmountRandomReward	=   PlayerPrefs.GetInt("iAmountRandomReward");
@@ -99,16 +99,17 @@ public class BuyTabungManager : MonoBehaviour {
     
     // Update is called once per frame
     void Update () {
+    	rRay = cMainCamera.ScreenPointToRay(Input.mousePosition);
     	RewardDuit();
     	// The label is rewritten every frame so the coin-by-coin reward count-up stays visible.
     	tk2dCoinAmount.text = iTabungPrice.ToString();
-    	rRay = cMainCamera.ScreenPointToRay(Input.mousePosition);
     	
     	// Panels open only while none is showing. If several design colliders lie under the
     	// pointer, the last matching block wins because each one overwrites iTabungInfoSwitch.
     	// Owned designs never open a panel.
     	if(Input.GetMouseButtonDown(0) && !isInfoOn)
 		{
+			isMouseButtonUp = false;
 			if(cTabungDesign[0].Raycast(rRay,out rHit, 100.0f) && iTabung[0] != 1)
 			{
 				goTabungInfo.SetActive(true);
@@ -949,16 +950,16 @@ public class BuyTabungManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// This method handles the occasional coin reward. When the load count hits its target, the
+    /// This method handles the occasional coin reward. When the load count reaches its target, the
     /// reward button is shown. Pressing it resets the count and raises isGetRewardDuit. When the ad
     /// object reports it has closed, coins are added one per frame until the balance reaches the
     /// stored target.
     /// </summary>
     void RewardDuit(){
-    	if(iAmountReward == iAmountRandomReward){
+    	if(iAmountReward >= iAmountRandomReward){
     		// The target balance is fixed here, before any coins are added. For example, a 150
     		// balance with a 50 reward gives a target of 200. The value is recomputed on every
-    		// frame while the count still equals its target.
+    		// frame while the count is still at or past its target.
     		iAddAmountCoin = iTabungPrice + iAmountRewardGet;
     		isRewardDuit	=   true;
     	}

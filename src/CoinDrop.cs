@@ -110,9 +110,11 @@ public class CoinDrop : MonoBehaviour
                 else
                 {
                     // After a CoinStraight trigger stops the spin, the coin eases toward y = -90
-                    // for a little over one second. After that, rotation handling stops for good.
+                    // for a little over one second, each angle the short way round. After that,
+                    // rotation handling stops for good.
                     Vector3 v = new Vector3(0.0f, -90.0f, 0.0f);
-                    tCoin.eulerAngles = Vector3.Lerp(tCoin.eulerAngles, v, fRotate90 * Time.deltaTime);
+                    Vector3 e = tCoin.eulerAngles;
+                    tCoin.eulerAngles = new Vector3(Mathf.LerpAngle(e.x, v.x, fRotate90 * Time.deltaTime), Mathf.LerpAngle(e.y, v.y, fRotate90 * Time.deltaTime), Mathf.LerpAngle(e.z, v.z, fRotate90 * Time.deltaTime));
                     fTime90 += Time.deltaTime;
                     if (fTime90 > 1)
                     {
@@ -249,14 +251,14 @@ public class CoinDrop : MonoBehaviour
 
     void AudioManager()
     {
-        // A sound plays only when its counter is exactly 1, and the counter then returns to 0.
-        if(iSFXCoinDropIn == 1)
+        // A sound plays once when its counter is 1 or more, and the counter then returns to 0.
+        if(iSFXCoinDropIn >= 1)
         {
             SoundManager.instance.PlaySound3(aSFXCoinDropIn);
             iSFXCoinDropIn = 0;
         } 
 
-        if(iSFXCoinHit == 1)
+        if(iSFXCoinHit >= 1)
         {
             SoundManager.instance.PlaySound3(aSFXCoinHit[Random.Range(0, aSFXCoinHit.Length)]);
             iSFXCoinHit = 0;

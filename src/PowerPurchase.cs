@@ -125,6 +125,7 @@ public class PowerPurchase : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        rRay = cMainCamera.ScreenPointToRay(Input.mousePosition);
         // After the game ends, purchases, power timers and their sounds stop updating.
         if(sTimer.isGameEnd == false)
         {
@@ -134,10 +135,6 @@ public class PowerPurchase : MonoBehaviour
             PriceMagnet();
             AudioManager();
         }
-        
-        // The ray is built after the Price methods run, so a click is tested against the previous
-        // frame's mouse position.
-        rRay = cMainCamera.ScreenPointToRay(Input.mousePosition);
     }
 
     void PriceTime()

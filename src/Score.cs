@@ -216,10 +216,11 @@ public class Score : MonoBehaviour {
 				isMultiplier = false;
 			}
 			// Steps decay four times per full window, since fMultiplierMinusAmount is a quarter of
-			// it; for example a 4 s window drops one step every 1 s.
+			// it; for example a 4 s window drops one step every 1 s, down to no step.
 			fMultiplierMinus -= Time.deltaTime;
 			if (fMultiplierMinus <= 0){
-				iMultiplierAmount --;
+				if (iMultiplierAmount > 0)
+					iMultiplierAmount --;
 				fMultiplierMinus = fMultiplierMinusAmount;
 			}
 		}
@@ -236,9 +237,8 @@ public class Score : MonoBehaviour {
 				fCoinScoreTime += Time.deltaTime;
 				tCoinScore.localScale = Vector3.Lerp(vScale1, vScale2, fCoinScoreTime*fCoinScoreTimeAmount);
 			
-				// Exact magnitude equality relies on Lerp clamping t to 1, which returns the end
-				// value exactly.
-				if (tCoinScore.localScale.magnitude == vScale2.magnitude){
+				// The phase ends when t reaches 1; Lerp's end value need not equal vScale2 exactly.
+				if (fCoinScoreTime*fCoinScoreTimeAmount >= 1){
 					iSFXScore++;
 					fCoinScoreTime = 0;
 					iCoinSwitch ++;
@@ -248,7 +248,7 @@ public class Score : MonoBehaviour {
 				fCoinScoreTime += Time.deltaTime;
 				tCoinScore.localScale = Vector3.Lerp(vScale2, vScale1, fCoinScoreTime*fCoinScoreTimeAmount);
 
-				if (tCoinScore.localScale.magnitude == vScale1.magnitude){
+				if (fCoinScoreTime*fCoinScoreTimeAmount >= 1){
 					iSFXScore = 0;
 					isCoinScore = false;
 				}

@@ -2,22 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 
-public class SplashAnimationEvents : MonoBehaviour
-{
-    public AudioClip eventSound;
-
-    public void ShowButtons()
-    {
-        SplashScreenManager.instance.SplashScreen();
-    }
-
-    private void PlaySound()
-    {
-        SoundManager.instance.PlaySound(eventSound);
-    }
-
-}
-
 public class SplashScreenManager : MonoBehaviour
 {
     public static SplashScreenManager instance = null;

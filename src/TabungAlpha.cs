@@ -65,7 +65,7 @@ public class TabungAlpha : MonoBehaviour {
 					// fFadeTime has passed.
 					tabungCol.a = Mathf.Lerp (1, iFadeAmount, fTabungFadeTime * iTimetoFadeTime);
 			
-					if (tabungCol.a == iFadeAmount) {
+					if (fTabungFadeTime * iTimetoFadeTime >= 1) {
 						isStopAll = true;
 					}
 			
@@ -78,9 +78,9 @@ public class TabungAlpha : MonoBehaviour {
 			if (isStopAll) {
 				if(!isDontAdd){
 					Color32 tabungCol = tk2dTabung.GetComponent<tk2dSprite> ().color;
-					// Byte alpha starts at 102 and gains 3 per coin; from 51 coins (255) onward
-					// adding stops, and the byte cast would wrap any value above 255.
-					tabungCol.a = (byte)(102 + (sScore.iAmountCoinInBox * 3));
+					// Byte alpha starts at 102 and gains 3 per coin, up to 255; from 51 coins
+					// onward adding stops.
+					tabungCol.a = (byte)Mathf.Min(255, 102 + (sScore.iAmountCoinInBox * 3));
 					if(tabungCol.a > 254){
 						isDontAdd = true;
 					}
@@ -96,8 +96,9 @@ public class TabungAlpha : MonoBehaviour {
 		}
 
 		//tabunmg masuk coin
-		if (CoinDrop.isCoinIn) {
-			// Cleared here so one coin spawns one entry effect.
+		if (CoinDrop.isCoinIn && this.gameObject.name == "TabungHolder1") {
+			// Cleared here by the centre jar, which the coin entered, so one coin spawns one
+			// entry effect there.
 			CoinDrop.isCoinIn = false;
 			Instantiate(goTabungSfxMasuk, tTabungSfxMasuk.position, tTabungSfxMasuk.transform.rotation); 
 		}

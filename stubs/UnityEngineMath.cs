@@ -44,11 +44,11 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
 
-        // t is clamped to [0, 1]; t >= 1 gives b exactly and t <= 0 gives a exactly.
+        // Like Unity: t is clamped to [0, 1] and a + (b - a) * t is rounded as floats, so t = 1 need
+        // not give b exactly.
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
-            if (t >= 1) return b;
-            if (t <= 0) return a;
+            t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
@@ -115,12 +115,18 @@ namespace UnityEngine
     {
         public const float Infinity = float.PositiveInfinity;
 
-        // t is clamped to [0, 1]; t >= 1 gives b exactly and t <= 0 gives a exactly.
+        // Like Unity: t is clamped to [0, 1] and t = 1 need not give b exactly.
         public static float Lerp(float a, float b, float t)
         {
-            if (t >= 1) return b;
-            if (t <= 0) return a;
-            return a + (b - a) * t;
+            return a + (b - a) * Clamp01(t);
+        }
+
+        // Lerp between angles in degrees, the short way round.
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = (b - a) - (float)Math.Floor((b - a) / 360) * 360;
+            if (delta > 180) delta -= 360;
+            return a + delta * Clamp01(t);
         }
 
         public static float PingPong(float t, float length)
@@ -133,6 +139,7 @@ namespace UnityEngine
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
     }
 
     public static class Random

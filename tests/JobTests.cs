@@ -64,12 +64,20 @@ public class JobTests : Play
         Load(1);
         Run("click ButtonShop");
         Assert.True(Active("ButtonReward"));
-        Run("click ButtonReward");
+        Tap("ButtonReward");
         Assert.Contains("interstitial YOUR_ADMOB_REWARD_VIDEO_AD_UNIT_ID", AdScreen.OnScreen);
         Run("closead");
         Wait(1);
         Assert.Contains("text CoinAmount: 150", Run("show"));
         Assert.False(Active("ButtonReward"));
+
+        // A reward left unpressed on its load is offered again on the next one.
+        Restart();
+        PlayerPrefs.SetInt("iAmountReward", 5);
+        PlayerPrefs.SetInt("iAmountRandomReward", 5);
+        Load(1);
+        Run("click ButtonShop");
+        Assert.True(Active("ButtonReward"));
     }
 
     [Fact]
@@ -159,7 +167,12 @@ public class JobTests : Play
         StartRound();
         Drop();
         GameObject goCoin = GameObject.Find("Coin(Clone)");
+        for (int i = 0; i < 60 && goCoin.GetComponent<CoinDrop>().isRotate; i++)
+            Frame();
+        // Spun to near 360 when it starts to straighten: it turns the short way, up to 360.
+        goCoin.transform.eulerAngles = new Vector3(0, 0, 350);
         Wait(1.5f);
+        Assert.InRange(goCoin.transform.eulerAngles.z, 359, 360);
         Assert.Equal(5, Manager<Score>().iSen);
         Assert.Same(GameObject.Find("TabungHolder1/CoinHolder").transform, goCoin.transform.parent);
         Wait(2);
@@ -189,6 +202,7 @@ public class JobTests : Play
         Wait(4);
         Assert.False(scScore.isMultiplier);
         Assert.Equal(0, scScore.iMultiplier);
+        Assert.Equal(0, scScore.iMultiplierAmount);
     }
 
     [Fact]
@@ -206,6 +220,14 @@ public class JobTests : Play
         Assert.Equal(105, ((Color32)Get<tk2dSprite>("TabungHolder1/TabungSprite").color).a);
         GameObject goFull = GameObject.Find("TabungHolder1");
         Assert.True(Active("ButtonSwap"));
+        // Scales whose Lerp end is not the end value to the bit: the button keeps pulsing.
+        ButtonSwap scSwap = Get<ButtonSwap>("ButtonSwap");
+        scSwap.vButton1 = new Vector3(0.7f, 0.7f, 1);
+        scSwap.vButton2 = new Vector3(1.9f, 1.9f, 1);
+        Wait(1.2f);
+        float fScale = scSwap.tButton.localScale.x;
+        Frame();
+        Assert.NotEqual(fScale, scSwap.tButton.localScale.x);
         Run("click ButtonSwap");
         Assert.False(Active("ButtonSwap"));
         Assert.Equal(1, scScore.iTabungMultiplier);
@@ -227,7 +249,7 @@ public class JobTests : Play
         scScore.iSen = 1000;
         Wait(1.5f);
         float fTime = scTimer.fTime;
-        Run("click ButtonTimer");
+        Tap("ButtonTimer");
         Assert.InRange(scTimer.fTime, fTime - 1, fTime - 0.9f);
         Assert.Equal(900, scScore.iSen);
         Assert.Equal(110, scPower.iPriceTime);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,16 @@ public abstract class Play : IDisposable
     protected static void Wait(float fSeconds)
     {
         Run("wait " + fSeconds);
+    }
+
+    /// <summary>Touches the active object named sName: the pointer lands and presses in one frame, as on a touch screen.</summary>
+    protected static void Tap(string sName)
+    {
+        Engine.MoveMouse(UnityEngine.Object.FindObjectsOfType<Camera>().First().WorldToScreenPoint(GameObject.Find(sName).transform.position));
+        Engine.Press();
+        Engine.Frame();
+        Engine.Release();
+        Engine.Frame();
     }
 
     protected static T Get<T>(string sName) where T : Component
