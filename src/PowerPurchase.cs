@@ -72,7 +72,7 @@ public class PowerPurchase : MonoBehaviour
     public GameObject goScreenFreeze;
     public bool isScreenFreeze;
     public int iTimetoFadeTime;
-    float fTabungFadeTime;
+    float fScreenFreezeFadeTime;
     public float iFadeAmount;
 
     // AudioClip
@@ -199,7 +199,7 @@ public class PowerPurchase : MonoBehaviour
                     sScore.iSen = sScore.iSen - iPriceStop;
                     iMoneySpend += iPriceStop;
                     tk2dGoStop.SetSprite("PowerTimeStop3");
-                    fTabungFadeTime = 0;
+                    fScreenFreezeFadeTime = 0;
                 }
             }
         }
@@ -232,7 +232,7 @@ public class PowerPurchase : MonoBehaviour
                 sTimer.isPowerTimerStop = false;
                 isPriceStop = false;  
                 isScreenFreeze = false;
-                fTabungFadeTime = 0;
+                fScreenFreezeFadeTime = 0;
                 isIceStopPlay = true;
             }                      
 
@@ -240,9 +240,9 @@ public class PowerPurchase : MonoBehaviour
             // iTimetoFadeTime is 2. A value of 0 keeps alpha at 0.
             if(isScreenFreeze == true)
             {
-                fTabungFadeTime += Time.deltaTime;
+                fScreenFreezeFadeTime += Time.deltaTime;
                 Color c = goScreenFreeze.GetComponent<tk2dSprite>().color;
-                c.a = Mathf.Lerp(0, iFadeAmount, fTabungFadeTime * iTimetoFadeTime);
+                c.a = Mathf.Lerp(0, iFadeAmount, fScreenFreezeFadeTime * iTimetoFadeTime);
                 goScreenFreeze.GetComponent<tk2dSprite>().color = c;
             }
         }
@@ -270,14 +270,14 @@ public class PowerPurchase : MonoBehaviour
                 fIceStopTime = 0;
             }
 
-            // This runs every idle frame. fTabungFadeTime was zeroed when the freeze ended, so the
-            // overlay fades out over the same time it took to fade in. Lerp clamps, so alpha then
-            // stays at 0.
+            // This runs every idle frame. fScreenFreezeFadeTime was zeroed when the freeze ended, so
+            // the overlay fades out over the same time it took to fade in. Lerp clamps, so alpha
+            // then stays at 0.
             if (isScreenFreeze == false)
             {
-                fTabungFadeTime += Time.deltaTime;
+                fScreenFreezeFadeTime += Time.deltaTime;
                 Color c = goScreenFreeze.GetComponent<tk2dSprite>().color;
-                c.a = Mathf.Lerp(iFadeAmount, 0, fTabungFadeTime * iTimetoFadeTime);
+                c.a = Mathf.Lerp(iFadeAmount, 0, fScreenFreezeFadeTime * iTimetoFadeTime);
                 goScreenFreeze.GetComponent<tk2dSprite>().color = c;
             }
 

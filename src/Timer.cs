@@ -12,7 +12,7 @@ public class Timer : MonoBehaviour
     public Transform tStart;
     public float fStartSpeed;
     float fStartTime;
-    int    fStartNum;
+    int    iStartNum;
 
     public Transform tTimer;
     public Transform tTimerStart;
@@ -95,14 +95,14 @@ public class Timer : MonoBehaviour
             if(!isGameStart && sTutorial.isTutorialDone){
                 // The counter starts at 0, so the default branch moves it to 1 on the first frame;
                 // the same branch also absorbs values past 5 while the game runs.
-                switch (fStartNum) {
+                switch (iStartNum) {
                 case 1:
                     fStartTime += fStartSpeed * Time.deltaTime;
                     tNo3.localScale = new Vector3 (Mathf.Lerp (0, 1, fStartTime), Mathf.Lerp (0, 1, fStartTime), Mathf.Lerp (0, 1, fStartTime));
                     if (fStartTime > 1) {
                         tNo3.GetComponent<Rigidbody> ().useGravity = true;
                         tNo3.GetComponent<Rigidbody> ().isKinematic = false;
-                        fStartNum ++;
+                        iStartNum ++;
                         // iSFXTimerGo goes up here and again in AudioManager, so each digit lands
                         // it on an odd value (1, 3, 5, 7) that plays one clip.
                         iSFXTimerGo ++;
@@ -115,7 +115,7 @@ public class Timer : MonoBehaviour
                     if (fStartTime > 1) {
                         tNo2.GetComponent<Rigidbody> ().useGravity = true;
                         tNo2.GetComponent<Rigidbody> ().isKinematic = false;
-                        fStartNum ++;
+                        iStartNum ++;
                         iSFXTimerGo ++;
                         fStartTime = 0;
                     }
@@ -126,7 +126,7 @@ public class Timer : MonoBehaviour
                     if (fStartTime > 1) {
                         tNo1.GetComponent<Rigidbody> ().useGravity = true;
                         tNo1.GetComponent<Rigidbody> ().isKinematic = false;
-                        fStartNum ++;
+                        iStartNum ++;
                         iSFXTimerGo ++;
                         fStartTime = 0;
                     }
@@ -137,7 +137,7 @@ public class Timer : MonoBehaviour
                     if (fStartTime > 1) {
                         tStart.GetComponent<Rigidbody> ().useGravity = true;
                         tStart.GetComponent<Rigidbody> ().isKinematic = false;
-                        fStartNum ++;
+                        iStartNum ++;
                         iSFXTimerGo ++;
                         fStartTime = 0;
                     }
@@ -145,12 +145,12 @@ public class Timer : MonoBehaviour
                 case 5:
                     isGameStart = true;
                     sHandMoving.isGameStart = true;
-                    fStartNum ++;
+                    iStartNum ++;
                     iSFXTimerGo = 0;
                     fStartTime = 0;
                     break;
                 default:
-                    fStartNum ++;
+                    iStartNum ++;
                     break;
                 }
             }
@@ -182,7 +182,7 @@ public class Timer : MonoBehaviour
             }
         }
 
-        //PLAYERしnya MATI========================
+        //PLAYERnya MATI========================
         if (isGameEnd) {
             if (iEndGame == 1) {
                 iStartGame = 0;
@@ -198,13 +198,13 @@ public class Timer : MonoBehaviour
 
         //Reward time
         if(scScoreFinal.isRewardTime){
-            // Reward restart: setting fStartNum back to 0 replays the whole countdown intro
+            // Reward restart: setting iStartNum back to 0 replays the whole countdown intro
             // through the default branch.
             fTime = 0;
             isGameEnd = false;
             isGameStart = false;
             isFromScene = false;
-            fStartNum = 0;
+            iStartNum = 0;
             iSFXTimerDown = 0;
             iEndGame = 0;
             tTimer.position = tTimerStart.position;
