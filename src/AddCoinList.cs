@@ -156,8 +156,8 @@ public class AddCoinList : MonoBehaviour
 
     void Start()
     {
-        var c = Instantiate(goTypeCoinBox[UnityEngine.Random.Range(0, goTypeCoinBox.ToArray().Length)], tSwapBox1.position, tSwapBox1.rotation);
-        var d = Instantiate(goTypeCoinBox[UnityEngine.Random.Range(0, goTypeCoinBox.ToArray().Length)], tSwapBox2.position, tSwapBox2.rotation);
+        var c = Instantiate(goTypeCoinBox[UnityEngine.Random.Range(0, goTypeCoinBox.Count)], tSwapBox1.position, tSwapBox1.rotation);
+        var d = Instantiate(goTypeCoinBox[UnityEngine.Random.Range(0, goTypeCoinBox.Count)], tSwapBox2.position, tSwapBox2.rotation);
         c.name = "TabungHolder1";
         d.name = "TabungHolder2";
         c.tag = "CoinBoxHolder";
@@ -295,7 +295,7 @@ public class AddCoinList : MonoBehaviour
 
     void SwapCoinBox()
     {
-        var b = Instantiate(goTypeCoinBox[UnityEngine.Random.Range(0, goTypeCoinBox.ToArray().Length)], tSwapBox2.position, tSwapBox2.rotation);
+        var b = Instantiate(goTypeCoinBox[UnityEngine.Random.Range(0, goTypeCoinBox.Count)], tSwapBox2.position, tSwapBox2.rotation);
         b.name = "TabungHolder2";
         b.tag = "CoinBoxHolder";
         b.SetActive(true);

@@ -158,9 +158,7 @@ public class CoinDrop : MonoBehaviour
                     // isColorChange then stops the magnet from pulling it.
                     if (isRotate == false && isStay == false)
                     {
-                        Color c = tCoin.GetComponent<Renderer>().material.color;
-                        c = new Color(0.5f, 0.5f, 0.5f);
-                        tCoin.GetComponent<Renderer>().material.color = c;
+                        tCoin.GetComponent<Renderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
                         isColorChange = true;
                     }
                 }
@@ -186,9 +184,7 @@ public class CoinDrop : MonoBehaviour
         // Settled coins are set back to white, which undoes the grey tint.
         if (isRotate == false && isStay == true)
         {
-            Color c = tCoin.GetComponent<Renderer>().material.color;
-            c = new Color(1.0f, 1.0f, 1.0f);
-            tCoin.GetComponent<Renderer>().material.color = c;
+            tCoin.GetComponent<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f);
         }
 
         if(isScore == true)

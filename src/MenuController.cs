@@ -80,7 +80,7 @@ public class MenuController : MonoBehaviour
                     // submit.
                     if (goGetText.GetComponent<Text>().text.Equals(string.Empty))
                     {
-                        EventSystem.current.SetSelectedGameObject(goBoxName.gameObject);
+                        EventSystem.current.SetSelectedGameObject(goBoxName);
                     }
                     else
                     {
@@ -110,9 +110,9 @@ public class MenuController : MonoBehaviour
         // add "1.\n\n2.\n\n" to the row column.
         foreach (Scores item in highscore)
         {
-            rowScore.GetComponent<tk2dTextMesh>().text += i + ".\n\n";
-            name.GetComponent<tk2dTextMesh>().text += item.name + "\n\n";            
-            score.GetComponent<tk2dTextMesh>().text += item.score + "\n\n";
+            rowScore.text += i + ".\n\n";
+            name.text += item.name + "\n\n";            
+            score.text += item.score + "\n\n";
             i++;
         }
     }
@@ -122,9 +122,9 @@ public class MenuController : MonoBehaviour
         int i = 1;
         foreach (Scores item in highscore)
         {
-            rowScore.GetComponent<tk2dTextMesh>().text += i + ".\n\n";
-            name.GetComponent<tk2dTextMesh>().text += item.name + "\n\n";
-            score.GetComponent<tk2dTextMesh>().text += item.score + "\n\n";
+            rowScore.text += i + ".\n\n";
+            name.text += item.name + "\n\n";
+            score.text += item.score + "\n\n";
             i++;
         }
     }

@@ -60,7 +60,7 @@ public class TabungAlpha : MonoBehaviour {
 			
 				if (fTimeToFade > fFadeTime) {
 					fTabungFadeTime += Time.deltaTime;
-					Color tabungCol = tk2dTabung.GetComponent<tk2dSprite> ().color;
+					Color tabungCol = tk2dTabung.color;
 					// Alpha goes from 1 to iFadeAmount over 1/iTimetoFadeTime seconds once
 					// fFadeTime has passed.
 					tabungCol.a = Mathf.Lerp (1, iFadeAmount, fTabungFadeTime * iTimetoFadeTime);
@@ -69,7 +69,7 @@ public class TabungAlpha : MonoBehaviour {
 						isStopAll = true;
 					}
 			
-					tk2dTabung.GetComponent<tk2dSprite> ().color = tabungCol;
+					tk2dTabung.color = tabungCol;
 			
 				}
 			}
@@ -77,21 +77,21 @@ public class TabungAlpha : MonoBehaviour {
 			//makin lama makin full n high freq
 			if (isStopAll) {
 				if(!isDontAdd){
-					Color32 tabungCol = tk2dTabung.GetComponent<tk2dSprite> ().color;
+					Color32 tabungCol = tk2dTabung.color;
 					// Byte alpha starts at 102 and gains 3 per coin, up to 255; from 51 coins
 					// onward adding stops.
 					tabungCol.a = (byte)Mathf.Min(255, 102 + (sScore.iAmountCoinInBox * 3));
 					if(tabungCol.a > 254){
 						isDontAdd = true;
 					}
-					tk2dTabung.GetComponent<tk2dSprite> ().color = tabungCol;
+					tk2dTabung.color = tabungCol;
 				}
 
 				goSfx[0].SetActive (true);
 				goSfx[1].SetActive (true);
 
 				fSpeedChange += Time.deltaTime;
-				tk2dTabungSfx.GetComponent<tk2dSprite> ().color = Color32.Lerp (cA, cB, Mathf.PingPong (fSpeedChange*fSpeedChangeAmount, 1));
+				tk2dTabungSfx.color = Color32.Lerp (cA, cB, Mathf.PingPong (fSpeedChange*fSpeedChangeAmount, 1));
 			}
 		}
 

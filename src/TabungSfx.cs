@@ -34,9 +34,9 @@ public class TabungSfx : MonoBehaviour {
 		switch (iSwitchFadeInOut) {
 		case 0:
 			fTabungFadeTime += Time.deltaTime;
-			Color tabungCol = tk2dTabungSfxMasuk.GetComponent<tk2dSprite>().color;
+			Color tabungCol = tk2dTabungSfxMasuk.color;
 			tabungCol.a = Mathf.Lerp(0, iFadeAmount, fTabungFadeTime * iTimetoFadeTime);
-			tk2dTabungSfxMasuk.GetComponent<tk2dSprite> ().color = tabungCol;
+			tk2dTabungSfxMasuk.color = tabungCol;
 			// Exact equality is reached because Lerp clamps t at 1.
 			if (tabungCol.a == iFadeAmount) {
 				iSwitchFadeInOut ++;
@@ -45,9 +45,9 @@ public class TabungSfx : MonoBehaviour {
 			break;
 		case 1:
 			fTabungFadeTime += Time.deltaTime;
-			Color tabungCol2 = tk2dTabungSfxMasuk.GetComponent<tk2dSprite>().color;
+			Color tabungCol2 = tk2dTabungSfxMasuk.color;
 			tabungCol2.a = Mathf.Lerp(iFadeAmount, 0, fTabungFadeTime * iTimetoFadeTime);
-			tk2dTabungSfxMasuk.GetComponent<tk2dSprite> ().color = tabungCol2;
+			tk2dTabungSfxMasuk.color = tabungCol2;
 
 			// Destruction waits on the particle system, not the fade, so the fade-out may end
 			// first or be cut short.
@@ -67,8 +67,8 @@ public class TabungSfx : MonoBehaviour {
 		
 		//ring transparent
 		fRingFadeTime += Time.deltaTime;
-		Color ringCol = tk2dRingSfxMasuk.GetComponent<tk2dSprite>().color;
+		Color ringCol = tk2dRingSfxMasuk.color;
 		ringCol.a = Mathf.Lerp(fRingFadeAmount, 0, fRingFadeTime * fRingFadeTimeAmount);
-		tk2dRingSfxMasuk.GetComponent<tk2dSprite> ().color = ringCol;
+		tk2dRingSfxMasuk.color = ringCol;
 	}
 }

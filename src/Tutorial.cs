@@ -32,9 +32,9 @@ public class Tutorial : MonoBehaviour {
     // Use this for initialization
 	void Start () {
         // Start is shown half transparent and unclickable until the later pages are reached.
-        Color m_Color = tk2dButtonStart.GetComponent<tk2dSprite>().color;
+        Color m_Color = tk2dButtonStart.color;
         m_Color.a = 0.5f;
-        tk2dButtonStart.GetComponent<tk2dSprite>().color = m_Color;
+        tk2dButtonStart.color = m_Color;
         tk2dButtonStart.GetComponent<Collider>().enabled = false;
         goTutorial.SetActive(true);
         isTutorialDone = false;
@@ -79,9 +79,9 @@ public class Tutorial : MonoBehaviour {
                    // page 3 only enables the button, which was dimmed with no collider until then.
                    if(isTutorialFinish)
                     {
-                        Color m_Color = tk2dButtonStart.GetComponent<tk2dSprite>().color;
+                        Color m_Color = tk2dButtonStart.color;
                         m_Color.a = 1f;
-                        tk2dButtonStart.GetComponent<tk2dSprite>().color = m_Color;
+                        tk2dButtonStart.color = m_Color;
                         tk2dButtonStart.GetComponent<Collider>().enabled = true;
 
                         if(rHit.collider.tag == "ButtonStart")
